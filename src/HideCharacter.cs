@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the player sprite between sorting orders 400 and 500 to match the main menu canvas; any
+/// other value leaves it as it is.
+/// </summary>
+public class HideCharacter : MonoBehaviour
+{
+    [SerializeField]
+    private Canvas _main_menu;
+
+    private void Update() {
+        if (_main_menu.sortingOrder == 500 && gameObject.GetComponent<SpriteRenderer>().sortingOrder == 400) {
+            gameObject.GetComponent<SpriteRenderer>().sortingOrder = 500;
+        }
+        else if (_main_menu.sortingOrder == 400 && gameObject.GetComponent<SpriteRenderer>().sortingOrder == 500) {
+            gameObject.GetComponent<SpriteRenderer>().sortingOrder = 400;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class KillAoE : MonoBehaviour
+{
+    [SerializeField]
+    private CharacterController2D _controller;
+
+    private void Start() {
+        _controller = GameObject.FindWithTag("Player").GetComponent<CharacterController2D>();
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision) {
+        if (collision.gameObject.CompareTag("Player")) {
+            _controller.PlayerDeath();
+        }
+    }
+}
