@@ -84,8 +84,8 @@ public class CharacterController2D : MonoBehaviour
 					if (_checked_grounded) {
 						_on_land_event.Invoke();
 					}
+					_checked_grounded = false;
 				}
-				_checked_grounded = false;
 			}
 		}
 	}

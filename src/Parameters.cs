@@ -17,8 +17,8 @@ public static class Parameters
     public const int MAX_HIGHSCORES = 10;
     /// <summary> Maximum count of seconds to enter a new highscore.</summary>
     public const int MAX_HIGHSCORE_TIME = 100;
-    /// <summary> Color of the Jiroku text on the track end.</summary>
-    public static readonly Color JIROKU_RED = new Color32(215, 2, 35, 255);
+    /// <summary> Red of a hovered or selected button label.</summary>
+    public static readonly Color CALTEVIO_RED = new Color32(215, 2, 35, 255);
     /// <summary> Offset of the camera to the player.</summary>
     public static readonly Vector3 CAMERA_OFFSET = new Vector3(0f, 0f, -10f);
     /// <summary> Smooth time of the camera to calculate velocity.</summary>
@@ -29,6 +29,10 @@ public static class Parameters
     public static float JUMP_FORCE = 500f;
     /// <summary> Gravitation of the game. </summary>
     public static float GRAVITATION = 9.81f;
+    /// <summary> Normal gravitation of the game. </summary>
+    public const float NORMAL_GRAVITATION = 9.81f;
+    /// <summary> Gravitation of the game while the fall speed is reduced. </summary>
+    public const float REDUCED_GRAVITATION = NORMAL_GRAVITATION / 2;
     /// <summary> Smoothing of the player movement.</summary>
     public static float MOVEMENT_SMOOTHING = 0.05f;
     /// <summary> The radius of the ring which determines if the character can jump or not.</summary>

@@ -82,8 +82,7 @@ public class Timer : MonoBehaviour
     /// <returns>Returns current time value as string</returns>
     private static string GetTime()
     {
-        // The "00" format rounds, so 59.6 s shows as "60" before the carry.
-        return string.Format("{0}:{1}", _minutes, _time.ToString(Parameters.FORMAT));
+        return string.Format("{0}:{1}", _minutes, ((int)_time).ToString(Parameters.FORMAT));
     }
     /// <summary>
     /// To get exact time for the highscore leaderboard
