@@ -158,7 +158,7 @@ public static class Program
     }
 
     /// <summary>Presses a key for one frame.</summary>
-    private static void Tap(KeyCode key)
+    public static void Tap(KeyCode key)
     {
         Input.Press(key);
         Engine.Frame();

@@ -33,14 +33,6 @@ public abstract class GameTest
     /// <summary>The game object of that name.</summary>
     protected static GameObject Named(string name) => Engine.Find<Transform>(name).gameObject;
 
-    /// <summary>Holds a key or button for one frame.</summary>
-    protected static void Tap(KeyCode key)
-    {
-        Input.Press(key);
-        Engine.Frame();
-        Input.Release(key);
-    }
-
     /// <summary>Loads the level and lets the player settle on the ground; returns the player's body.</summary>
     protected static Rigidbody2D Level()
     {

@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using static Program;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using static Program;
 using UnityEngine.Rendering;
 using Xunit;
 
