@@ -18,7 +18,7 @@ public class Timer : MonoBehaviour
     private bool _start_time;
 
     /// <summary> This checks if we have used checkpoints and if so sets the time to 0 or if this is the first time we 
-    /// have loaded the level it also sets the time to 0 and makes this timer game object persist between scenes
+    /// have loaded the level it also sets the time to 0
     /// </summary>
     private void Awake()
     {
@@ -33,8 +33,6 @@ public class Timer : MonoBehaviour
         {
             _start_time = true;
         }
-        // Kept across scene loads so the run time survives a checkpoint reload.
-        DontDestroyOnLoad(gameObject);
     }
     /// <summary>
     /// This checks every frame if the time should be running and adds deltaTime to the time when it is running.

@@ -258,6 +258,7 @@ public class MenuTests : GameTest
     public void ReturnRetriesTheLevelOnlyWhilePaused()
     {
         Level();
+        Touch("Start");
         PauseMenu(true);
         var retry = Engine.Find<RetryEnter>();
         Tap(KeyCode.Return);
@@ -267,5 +268,8 @@ public class MenuTests : GameTest
         Assert.False(retry);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(nameof(Program.Tutorial), Engine.ActiveScene);
+        Engine.Seconds(1);
+        Assert.Equal(0, Timer.GetTimeSeconds());
+        Assert.Equal(Parameters.TIME, Engine.Find<TextMeshProUGUI>("Timer").text);
     }
 }

@@ -42,12 +42,12 @@ public class RunTests : GameTest
         Assert.Same(activated, checkpoint.GetComponent<SpriteRenderer>().sprite);
         Assert.Equal(new Vector2(20, 1), SettingsManager.GetInstance().Current_checkpoint);
 
-        var time = Timer.GetTimeSeconds();
         SceneManager.LoadScene(nameof(Program.Tutorial));
         Engine.Frame();
         Assert.Equal(new Vector2(20, 1), (Vector2)Named(Parameters.PLAYER).transform.position);
+        var time = Timer.GetTimeSeconds();
         Engine.Seconds(1);
-        Assert.True(Timer.GetTimeSeconds() > time + 0.9f);
+        Assert.InRange(Timer.GetTimeSeconds() - time, 0.9f, 1.1f);
     }
 
     [Fact]
