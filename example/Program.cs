@@ -142,12 +142,11 @@ public static class Program
         Tap(KeyCode.DownArrow);
         Console.WriteLine($"Tutorial: the down arrow turns gravity back to {Physics2D.gravity}");
 
-        var collider = player.GetComponent<Collider2D>();
-        Engine.Find<StartTimer>().gameObject.SendMessage("OnTriggerEnter2D", collider);
+        Touch("Start");
         Input.Press(KeyCode.D);
         Run(12.3f, player);
         Console.WriteLine($"Tutorial: start line crossed, after 12.3 s the timer shows {Engine.Find<TextMeshProUGUI>("Timer").text}");
-        Engine.Find<WinCondition>().gameObject.SendMessage("OnTriggerEnter2D", collider);
+        Touch("Finish");
         Run(Parameters.WAIT_TIME_WIN, player);
         Engine.Frame();
         Input.Release(KeyCode.D);
@@ -164,6 +163,10 @@ public static class Program
         Engine.Frame();
         Input.Release(key);
     }
+
+    /// <summary>As the physics would: the player touches the object of that name.</summary>
+    public static void Touch(string name) =>
+        Engine.Find<Transform>(name).gameObject.SendMessage("OnTriggerEnter2D", Engine.Find<Collider2D>(Parameters.PLAYER));
 
     /// <summary>Runs frames and, as Unity's physics would, moves the player along the ground at its speed.</summary>
     private static void Run(float seconds, Rigidbody2D player)

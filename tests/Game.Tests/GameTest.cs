@@ -41,10 +41,6 @@ public abstract class GameTest
         return Engine.Find<Rigidbody2D>(Parameters.PLAYER);
     }
 
-    /// <summary>As the physics would: the player touches the object of that name.</summary>
-    protected static void Touch(string name) =>
-        Named(name).SendMessage("OnTriggerEnter2D", Engine.Find<Collider2D>(Parameters.PLAYER));
-
     /// <summary>Moves the player (and so its ground check) by dy, off the ground or back onto it.</summary>
     protected static void Lift(float dy) =>
         Named(Parameters.PLAYER).transform.position += new Vector3(0, dy, 0);
