@@ -77,7 +77,7 @@ public class EnableSetting : MonoBehaviour
     /// </summary>
     public void SwapControls() {
         SettingsManager.GetInstance().Controls_swapped = _toggle.isOn;
-        Parameters.JUMP_KEY = KeyCode.UpArrow;
+        Parameters.JUMP_KEY = _toggle.isOn ? KeyCode.UpArrow : KeyCode.W;
         if (_toggle.isOn) {
             SettingsManager.GetInstance().Default_restored = false;
         }

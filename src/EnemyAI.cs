@@ -104,6 +104,7 @@ public class EnemyAI : MonoBehaviour
         // degrees.
         float rotation_z = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         _attack_animation.transform.Rotate(new Vector3(0f, 0f, 1), rotation_z);
+        _attack_collider.transform.Rotate(new Vector3(0f, 0f, 1), rotation_z);
 
         // start attack animation and set damage hitbox
         _attack_animation.SetActive(true);
@@ -128,7 +129,7 @@ public class EnemyAI : MonoBehaviour
         yield return new WaitForSeconds(delay);
 
         _attack_collider.SetActive(false);
-        
+        _attack_collider.transform.rotation = _collider_base_rotation;
     }
 
     private IEnumerator ResetAfterAttackAnimation(float animation_time) {

@@ -19,10 +19,10 @@ public class Pause : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        // GetKeyDown fires once per press, but GetButton stays true while start is held, so
+        // GetKeyDown fires once per press, but GetKey stays true while start is held, so
         // holding start re-enters this branch every frame; the timeScale check below keeps that
         // from re-running the setup.
-        if (Input.GetKeyDown(KeyCode.Escape) || Input.GetButton("joystick button 7"))
+        if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKey("joystick button 7"))
         {
             // A timeScale of 0 means the game is already paused or the end screen froze it, so the
             // pause menu never opens over the end screen.

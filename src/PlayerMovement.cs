@@ -92,7 +92,7 @@ public class PlayerMovement : MonoBehaviour
     {
         // A jump input still held on landing locks jumping until it is released, so holding the
         // key does not bounce the player repeatedly.
-        if (Input.GetButton(_jump_joystick) || Input.GetKey(_jump_key))
+        if (Input.GetKey(_jump_joystick) || Input.GetKey(_jump_key))
         {
             _jump_lock = true;
         }
@@ -149,16 +149,16 @@ public class PlayerMovement : MonoBehaviour
             _jump_key = jump_key;
             _horizontalMove = axis * _run_speed;
 
-            // The joystick uses GetButton, which stays true while held, unlike GetKeyDown; the
-            // jump lock set on landing is what keeps a held button from jumping again.
-            if (Input.GetKeyDown(jump_key) || Input.GetButton(jump_joystick_button))
+            // The joystick button is read with GetKey, which stays true while held, unlike
+            // GetKeyDown; the jump lock set on landing is what keeps a held button from jumping again.
+            if (Input.GetKeyDown(jump_key) || Input.GetKey(jump_joystick_button))
             {
                 if (!_jump_lock)
                 {
                     Jump();
                 }                
             }
-            if (Input.GetButton(jump_joystick_button))
+            if (Input.GetKey(jump_joystick_button))
             {
                 // Holding the joystick jump button halves the multiplier, so its held jump rises
                 // less than the keyboard's.
@@ -187,7 +187,7 @@ public class PlayerMovement : MonoBehaviour
             }
 
             // The lock is lifted only once neither the up direction nor the jump input is held.
-            if (_jump_lock && _is_jumping == false && !Input.GetButton(jump_joystick_button) && !Input.GetKey(jump_key))
+            if (_jump_lock && _is_jumping == false && !Input.GetKey(jump_joystick_button) && !Input.GetKey(jump_key))
             {
                 _jump_lock = false;
             }
@@ -213,12 +213,12 @@ public class PlayerMovement : MonoBehaviour
         {
             // Opposite inputs held together cancel to 0 instead of one side winning.
             if ((Input.GetKey(KeyCode.A) && !Input.GetKey(KeyCode.D))
-                || (Input.GetButton(Parameters.ARCADE_X) && !Input.GetButton(Parameters.ARCADE_B)))
+                || (Input.GetKey(Parameters.ARCADE_X) && !Input.GetKey(Parameters.ARCADE_B)))
             {
                 _horizontal_axis = -1;
             }
             else if ((Input.GetKey(KeyCode.D) && !Input.GetKey(KeyCode.A))
-                || (Input.GetButton(Parameters.ARCADE_B) && !Input.GetButton(Parameters.ARCADE_X)))
+                || (Input.GetKey(Parameters.ARCADE_B) && !Input.GetKey(Parameters.ARCADE_X)))
             {
                 _horizontal_axis = 1;
             }
@@ -228,12 +228,12 @@ public class PlayerMovement : MonoBehaviour
             }
 
             if ((Input.GetKey(KeyCode.W) && !Input.GetKey(KeyCode.S))
-                || (Input.GetButton(Parameters.ARCADE_Y) && !Input.GetButton(Parameters.ARCADE_A)))
+                || (Input.GetKey(Parameters.ARCADE_Y) && !Input.GetKey(Parameters.ARCADE_A)))
             {
                 _vertical_axis = 1;
             }
             else if ((Input.GetKey(KeyCode.S) && !Input.GetKey(KeyCode.W))
-                || (Input.GetButton(Parameters.ARCADE_A) && !Input.GetButton(Parameters.ARCADE_Y)))
+                || (Input.GetKey(Parameters.ARCADE_A) && !Input.GetKey(Parameters.ARCADE_Y)))
             {
                 _vertical_axis = -1;
             }

@@ -23,7 +23,6 @@ public class StartTimer : MonoBehaviour {
         // restarted and the trigger is ignored.
         if(_settings_manager.Checkpoints_enabled && _settings_manager.Current_checkpoint != Parameters.PLAYER_START_POS)
         {
-            DontDestroyOnLoad(gameObject);
             _started = true;
         }
     }

@@ -34,9 +34,10 @@ namespace UnityEngine
 
         public static bool anyKey => _held.Count > 0;
 
-        public static bool GetKey(KeyCode key) => GetButton(key.ToString());
+        public static bool GetKey(KeyCode key) => GetKey(key.ToString());
+        /// <summary>By key name, such as "joystick button 0".</summary>
+        public static bool GetKey(string name) => _held.ContainsKey(name);
         public static bool GetKeyDown(KeyCode key) => _held.TryGetValue(key.ToString(), out var frame) && frame == Time.frameCount;
-        public static bool GetButton(string buttonName) => _held.ContainsKey(buttonName);
         public static float GetAxis(string axisName) => _axes.GetValueOrDefault(axisName);
 
         /// <summary>Host control: the key goes down for the next frame and stays held.</summary>

@@ -269,6 +269,7 @@ public class PlayerTests : GameTest
         Assert.False(hitbox.activeSelf);
         Engine.Seconds(0.3f);
         Assert.True(hitbox.activeSelf);
+        Assert.Equal(90, MathF.Round(hitbox.transform.rotation.eulerAngles.z));
         Assert.True(bloom.weight > 0);
         Touch("Hitbox");
         Engine.Seconds(1.1f);
@@ -286,6 +287,7 @@ public class PlayerTests : GameTest
         Assert.False(attack.activeSelf);
         Assert.False(hitbox.activeSelf);
         Assert.Equal(0, MathF.Round(attack.transform.rotation.eulerAngles.z));
+        Assert.Equal(0, MathF.Round(hitbox.transform.rotation.eulerAngles.z));
         Engine.Seconds(0.8f);
         Assert.False(animator.GetBool(Parameters.ATTACK));
         Engine.Seconds(0.3f);

@@ -49,6 +49,11 @@ public class RunTests : GameTest
         var time = Timer.GetTimeSeconds();
         Engine.Seconds(1);
         Assert.InRange(Timer.GetTimeSeconds() - time, 0.9f, 1.1f);
+
+        // The start line of the reloaded level does not outlive it.
+        SceneManager.LoadScene(nameof(Program.MainMenu));
+        Engine.Frame();
+        Assert.Throws<InvalidOperationException>(() => Engine.Find<StartTimer>());
     }
 
     [Fact]

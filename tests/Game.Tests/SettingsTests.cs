@@ -65,6 +65,7 @@ public class SettingsTests : GameTest
         Assert.False(settings.Controls_swapped || settings.Checkpoints_enabled || settings.Camera_mode_enabled || settings.Fall_speed_reduced || settings.No_gravity_change_limit);
         Assert.Equal(Parameters.PLAYER_START_POS, settings.Current_checkpoint);
         Assert.Equal(Parameters.NORMAL_GRAVITATION, Parameters.GRAVITATION);
+        Assert.Equal(KeyCode.W, Parameters.JUMP_KEY);
         Assert.False(Parameters.SETTINGS_CHANGED);
         Assert.False(swap.isOn || checkpoints.isOn || camera.isOn || fall.isOn || limit.isOn);
     }
