@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 1 to 6 and 14: control scheme, splash, menu screens, buttons, scene change, quit and pause.</summary>
+/// <summary>Control scheme, splash, menu screens, buttons, scene change, quit and pause.</summary>
 public class MenuTests : GameTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using static Program;
 using UnityEngine.Rendering;
 using Xunit;
 
-/// <summary>Jobs 9, 10, 11 and 13: running, jumping, gravity, the camera and death, on the level's player.</summary>
+/// <summary>Running, jumping, gravity, the camera and death, on the level's player.</summary>
 public class PlayerTests : GameTest
 {
     private static float Angle(Rigidbody2D body) => MathF.Round(body.transform.rotation.eulerAngles.z) % 360;

@@ -7,7 +7,7 @@ using static Program;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 12, 15 and 16: checkpoints, the timed run to the end screen, and the highscores.</summary>
+/// <summary>Checkpoints, the timed run to the end screen, and the highscores.</summary>
 public class RunTests : GameTest
 {
     /// <summary>Adds a checkpoint to the level at (20, 1); returns it and its activated sprite.</summary>

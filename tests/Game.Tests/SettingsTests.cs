@@ -3,7 +3,7 @@ using UnityEngine.Audio;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 7 and 8: the settings screen and the music volume.</summary>
+/// <summary>The settings screen and the music volume.</summary>
 public class SettingsTests : GameTest
 {
     /// <summary>Builds the settings screen: each toggle wired to its handler, and the reset button.</summary>
