@@ -11,7 +11,7 @@ public class CameraFollow : MonoBehaviour
     /// </summary>
     private Vector3 _offset = Parameters.CAMERA_OFFSET;
     private Vector3 _velocity = Vector3.zero;
-    private float _smooth_time = 0.25f;
+    private float _smooth_time = Parameters.CAMERA_SMOOTH_TIME;
     private Vector3 _currentCheckpointPos;
 
     void Awake() {

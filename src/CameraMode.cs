@@ -44,19 +44,19 @@ public class CameraMode : MonoBehaviour
             _canvas.gameObject.SetActive(true);
             if (Input.GetKey(KeyCode.RightArrow) && transform.position.x < _right_limit) {
                 // Pans at 8 units per second, independent of frame rate.
-                transform.Translate(new Vector3(8 * Time.deltaTime, 0, 0));
+                transform.Translate(new Vector3(Parameters.CAMERA_MODE_SPEED * Time.deltaTime, 0, 0));
             }
 
             if (Input.GetKey(KeyCode.LeftArrow) && transform.position.x > _left_limit) {
-                transform.Translate(new Vector3(-8 * Time.deltaTime, 0, 0));
+                transform.Translate(new Vector3(-Parameters.CAMERA_MODE_SPEED * Time.deltaTime, 0, 0));
             }
 
             if (Input.GetKey(KeyCode.DownArrow) && transform.position.y > _lower_limit) {
-                transform.Translate(new Vector3(0, -8 * Time.deltaTime, 0));
+                transform.Translate(new Vector3(0, -Parameters.CAMERA_MODE_SPEED * Time.deltaTime, 0));
             }
 
             if (Input.GetKey(KeyCode.UpArrow) && transform.position.y < _upper_limit) {
-                transform.Translate(new Vector3(0, 8 * Time.deltaTime, 0));
+                transform.Translate(new Vector3(0, Parameters.CAMERA_MODE_SPEED * Time.deltaTime, 0));
             }
         }
         else {

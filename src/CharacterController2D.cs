@@ -25,7 +25,7 @@ public class CharacterController2D : MonoBehaviour
 	/// <summary>
 	/// A tiny radius makes the ground check nearly a point test at _ground_check.
 	/// </summary>
-	const float _GROUNDED_RADIUS = .000001f;
+	const float _GROUNDED_RADIUS = Parameters.GROUNDED_RADIUS;
 	private bool _grounded;
 	private Vector3 _velocity = Vector3.zero;
 	private Rigidbody2D _rigidbody2D;
@@ -55,12 +55,12 @@ public class CharacterController2D : MonoBehaviour
  	private void FixedUpdate()
 	{
 		if (!_grounded) {
-			_animator.SetBool("is_jumping", true);
+			_animator.SetBool(Parameters.IS_JUMPING, true);
 		}
 		if (_grounded) {
 			var anim_state = _animator.GetCurrentAnimatorStateInfo(0);
-			if (anim_state.IsName("Player_Jump")) {
-				_animator.SetBool("is_jumping", false);
+			if (anim_state.IsName(Parameters.PLAYER_JUMP)) {
+				_animator.SetBool(Parameters.IS_JUMPING, false);
 			}
 		}
 
@@ -93,7 +93,7 @@ public class CharacterController2D : MonoBehaviour
 	public void Move(float move, bool jump) {
     	if (_grounded || _air_control) {
 			// Input is scaled by 10 into a target speed along the axis across gravity.
-			Vector2 _target_velocity = MoveWithGravity(move*10);
+			Vector2 _target_velocity = MoveWithGravity(move * Parameters.TARGET_VEL_MULTIPLICATOR);
 			_rigidbody2D.velocity = Vector3.SmoothDamp(_rigidbody2D.velocity, _target_velocity, ref _velocity, _movement_smoothing);
 			if (move > 0 && !_facing_right)
 			{
@@ -190,7 +190,7 @@ public class CharacterController2D : MonoBehaviour
 	}
 
 	private void OnCollisionEnter2D(Collision2D collision) {
-		if (collision.gameObject.CompareTag("Spikes")) {
+		if (collision.gameObject.CompareTag(Parameters.SPIKES)) {
 			PlayerDeath();
 		}
 	}
@@ -200,7 +200,7 @@ public class CharacterController2D : MonoBehaviour
 		// sequence.
 		if (!_is_dead) {
 			_freeze = true;	
-			_animator.SetTrigger("is_dead");
+			_animator.SetTrigger(Parameters.IS_DEAD);
 			_rigidbody2D.velocity = Vector2.zero;
 			// Waits for the current animator state length plus one second; this may still be the
 			// state before the trigger takes effect.

@@ -10,7 +10,7 @@ public class Checkpoint : MonoBehaviour {
     }
 
     private void OnTriggerEnter2D(Collider2D collision) {
-        if (collision.CompareTag("Player")) {
+        if (collision.CompareTag(Parameters.PLAYER)) {
             // Saves the position in the persistent settings, so a scene reload respawns here;
             // entering again simply saves it again.
             SettingsManager.GetInstance().Current_checkpoint = transform.position;

@@ -14,7 +14,7 @@ public class ChooseHardware : MonoBehaviour
     {
         // Both checks run in the same frame; if both are held, Space wins because it sets the flag
         // last.
-        if (Input.GetKey("joystick button 0")) {
+        if (Input.GetKey(Parameters.ARCADE_A)) {
             Parameters.ARCADE = true;
             SceneManager.LoadScene(_scene_name);
         }

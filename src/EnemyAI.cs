@@ -61,7 +61,7 @@ public class EnemyAI : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        _player = GameObject.FindWithTag("Player");
+        _player = GameObject.FindWithTag(Parameters.PLAYER);
         // The base rotations are stored because each attack rotates the effect by an angle added
         // to its current rotation.
         _animation_base_rotation = _attack_animation.transform.rotation;
@@ -76,7 +76,7 @@ public class EnemyAI : MonoBehaviour
     {
         // _can_attack is cleared in the same frame, so one approach starts only one attack chain.
         if (_can_attack && Vector2.Distance(transform.position, _player.transform.position) < _attack_distance_threshold) {
-            _animator.SetTrigger("Attack");
+            _animator.SetTrigger(Parameters.ATTACK);
             StartCoroutine(InitiateAttackAfterTime(_charge_up_animation_time));
             _can_attack = false;
         }

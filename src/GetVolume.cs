@@ -9,6 +9,6 @@ public class GetVolume : MonoBehaviour
     void Start() {
         // Converts a linear volume to decibels; 1 gives 0 dB, 0.1 gives -20 dB, and 0 gives
         // negative infinity.
-        _mixer.SetFloat("MusicVol", Mathf.Log10(Parameters.CURRENT_VOLUME) * 20);
+        _mixer.SetFloat(Parameters.MUSIC_VOL, Mathf.Log10(Parameters.CURRENT_VOLUME) * Parameters.VOLUME_MULTIPLICATOR);
     }
 }

@@ -44,8 +44,8 @@ public class GravitySwitch : MonoBehaviour
                 _gravity_changed = false;
             }
             if (!_gravity_changed && !_controller.GetFreeze()) {
-                _horizontal = Input.GetAxis("Horizontal");
-                _vertical = Input.GetAxis("Vertical");
+                _horizontal = Input.GetAxis(Parameters.HORIZONTAL);
+                _vertical = Input.GetAxis(Parameters.VERTICAL);
                 if (!_controlsSwapped) {
                     // Every direction is tested in order within the same step, so when several
                     // keys are held, the last one that matches wins.
@@ -68,7 +68,7 @@ public class GravitySwitch : MonoBehaviour
         // Selecting the current direction again does nothing, so holding a key does not keep
         // rotating the player.
         if (key_pressed && _gravity != direction) {
-            _animator.SetBool("is_jumping", true);
+            _animator.SetBool(Parameters.IS_JUMPING, true);
             Physics2D.gravity = direction;
             // The angle is taken from the old gravity to the new before _gravity is updated, so
             // the player rotates by the same turn.
@@ -92,7 +92,7 @@ public class GravitySwitch : MonoBehaviour
         var angle = Mathf.Acos(dot) * Mathf.Rad2Deg;
         // A 180-degree flip has a cross of 0, so the sign is skipped here to keep the angle from
         // becoming zero.
-        if (angle != 180) {
+        if (angle != Parameters.HALF_CIRCLE_DEG) {
             angle *= cross;
         }
         return angle;

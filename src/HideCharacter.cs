@@ -10,11 +10,11 @@ public class HideCharacter : MonoBehaviour
     private Canvas _main_menu;
 
     private void Update() {
-        if (_main_menu.sortingOrder == 500 && gameObject.GetComponent<SpriteRenderer>().sortingOrder == 400) {
-            gameObject.GetComponent<SpriteRenderer>().sortingOrder = 500;
+        if (_main_menu.sortingOrder == Parameters.MAIN_MENU_FRONT && gameObject.GetComponent<SpriteRenderer>().sortingOrder == Parameters.MAIN_MENU_BACK) {
+            gameObject.GetComponent<SpriteRenderer>().sortingOrder = Parameters.MAIN_MENU_FRONT;
         }
-        else if (_main_menu.sortingOrder == 400 && gameObject.GetComponent<SpriteRenderer>().sortingOrder == 500) {
-            gameObject.GetComponent<SpriteRenderer>().sortingOrder = 400;
+        else if (_main_menu.sortingOrder == Parameters.MAIN_MENU_BACK && gameObject.GetComponent<SpriteRenderer>().sortingOrder == Parameters.MAIN_MENU_FRONT) {
+            gameObject.GetComponent<SpriteRenderer>().sortingOrder = Parameters.MAIN_MENU_BACK;
         }
     }
 }

@@ -29,13 +29,13 @@ public class LoadHighscores : MonoBehaviour
     private string BuildList() {
         var list = "";
         // Shows at most the ten best times.
-        for (int i = 0; i < _list.Count && i < 10; i++) {
-            list += (i+1).ToString("00") + ".\t" + _list[i].time.ToString("00.000") + " seconds\n";
+        for (int i = 0; i < _list.Count && i < Parameters.MAX_HIGHSCORES; i++) {
+            list += (i+1).ToString("00") + ".\t" + _list[i].time.ToString(Parameters.EXACT_FORMAT) + " seconds\n";
         }
         // Fills the empty places up to ten with a placeholder; for example, 3 saved scores give 7
         // placeholder rows, numbered 04 to 10.
-        for ( int i = _list.Count; i < 10; i++) {
-            list += (i+1).ToString("00") + ".\t99,999 seconds\n";
+        for ( int i = _list.Count; i < Parameters.MAX_HIGHSCORES; i++) {
+            list += (i+1).ToString("00") + ".\t" + Parameters.DEFAULT_SECONDS + "\n";
         }
         return list;
     }

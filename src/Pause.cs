@@ -22,7 +22,7 @@ public class Pause : MonoBehaviour
         // GetKeyDown fires once per press, but GetKey stays true while start is held, so
         // holding start re-enters this branch every frame; the timeScale check below keeps that
         // from re-running the setup.
-        if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKey("joystick button 7"))
+        if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKey(Parameters.ARCADE_START))
         {
             // A timeScale of 0 means the game is already paused or the end screen froze it, so the
             // pause menu never opens over the end screen.

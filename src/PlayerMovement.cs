@@ -22,7 +22,7 @@ public class PlayerMovement : MonoBehaviour
     /// <summary>Reference to the gravity switch class to get information about current gravity behaviour.</summary>
     [SerializeField] private GravitySwitch _gravity_switch;
     /// <summary>Backup for the joystick button for jump</summary>
-    private string _jump_joystick = "joystick button 3";
+    private string _jump_joystick = Parameters.ARCADE_Y;
     /// <summary>Horizontal movement of the player, the horizontal axis multiplied by the run speed.</summary>
     private float _horizontalMove = 0f;
     /// <summary>The jump key which is pressed, set to <see cref="KeyCode.W"/> at startup.</summary>
@@ -65,17 +65,17 @@ public class PlayerMovement : MonoBehaviour
                     // Each call only acts when its direction matches the current gravity, so
                     // exactly one of the four sets the movement per frame; the axes are rotated or
                     // negated so that "forward" and "jump" stay relative to the floor.
-                    Move(_gravity_switch._down, _horizontal_axis, _vertical_axis, KeyCode.W, "joystick button 3");
-                    Move(_gravity_switch._up, -_horizontal_axis, -_vertical_axis, KeyCode.S, "joystick button 0");
-                    Move(_gravity_switch._left, -_vertical_axis, _horizontal_axis, KeyCode.D, "joystick button 1");
-                    Move(_gravity_switch._right, _vertical_axis, -_horizontal_axis, KeyCode.A, "joystick button 2");
+                    Move(_gravity_switch._down, _horizontal_axis, _vertical_axis, KeyCode.W, Parameters.ARCADE_Y);
+                    Move(_gravity_switch._up, -_horizontal_axis, -_vertical_axis, KeyCode.S, Parameters.ARCADE_A);
+                    Move(_gravity_switch._left, -_vertical_axis, _horizontal_axis, KeyCode.D, Parameters.ARCADE_B);
+                    Move(_gravity_switch._right, _vertical_axis, -_horizontal_axis, KeyCode.A, Parameters.ARCADE_X);
                 }
                 else
                 {
-                    Move(_gravity_switch._down, _horizontal_axis, _vertical_axis, KeyCode.UpArrow, "joystick button 3");
-                    Move(_gravity_switch._up, -_horizontal_axis, -_vertical_axis, KeyCode.DownArrow, "joystick button 0");
-                    Move(_gravity_switch._left, -_vertical_axis, _horizontal_axis, KeyCode.RightArrow, "joystick button 1");
-                    Move(_gravity_switch._right, _vertical_axis, -_horizontal_axis, KeyCode.LeftArrow, "joystick button 2");
+                    Move(_gravity_switch._down, _horizontal_axis, _vertical_axis, KeyCode.UpArrow, Parameters.ARCADE_Y);
+                    Move(_gravity_switch._up, -_horizontal_axis, -_vertical_axis, KeyCode.DownArrow, Parameters.ARCADE_A);
+                    Move(_gravity_switch._left, -_vertical_axis, _horizontal_axis, KeyCode.RightArrow, Parameters.ARCADE_B);
+                    Move(_gravity_switch._right, _vertical_axis, -_horizontal_axis, KeyCode.LeftArrow, Parameters.ARCADE_X);
                 }
             }
 

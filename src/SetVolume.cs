@@ -32,12 +32,12 @@ public class SetVolume : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        if (Input.GetKey("joystick button 1"))
+        if (Input.GetKey(Parameters.ARCADE_B))
         {
             // Changes 0.005 per frame, so the speed depends on frame rate; the slider clamps to
             // its own range.
             _slider.value += 0.005f;
-        }else if (Input.GetKey("joystick button 2"))
+        }else if (Input.GetKey(Parameters.ARCADE_X))
         {
             _slider.value -= 0.005f;
         }

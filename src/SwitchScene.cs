@@ -56,7 +56,7 @@ public class SwitchScene : MonoBehaviour
     /// <returns>Time until fade animation is completed and scene changes.</returns>
     private IEnumerator ChangeMusic()
     {
-        _animator.SetTrigger("fade_out");
+        _animator.SetTrigger(Parameters.FADE_OUT);
         // This waits in scaled time, which LoadScene has just set to 1, so the fade delay can
         // elapse.
         yield return new WaitForSeconds(_waitTime);
