@@ -18,8 +18,7 @@ public class CameraFollow : MonoBehaviour
         // z is forced to -10 so the camera stays in front of the 2D scene; it starts at the
         // checkpoint so there is no sweep from the origin on respawn.
         _currentCheckpointPos = new Vector3(SettingsManager.GetInstance().Current_checkpoint.x, SettingsManager.GetInstance().Current_checkpoint.y, -10);
-        var position = _currentCheckpointPos + _offset;
-        transform.position = position;
+        transform.position = _currentCheckpointPos + _offset;
     }
 
     void FixedUpdate()

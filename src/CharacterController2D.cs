@@ -93,8 +93,8 @@ public class CharacterController2D : MonoBehaviour
 	public void Move(float move, bool jump) {
     	if (_grounded || _air_control) {
 			// Input is scaled by 10 into a target speed along the axis across gravity.
-			Vector2 _target_velocity = MoveWithGravity(move * Parameters.TARGET_VEL_MULTIPLICATOR);
-			_rigidbody2D.velocity = Vector3.SmoothDamp(_rigidbody2D.velocity, _target_velocity, ref _velocity, _movement_smoothing);
+			Vector2 target_velocity = MoveWithGravity(move * Parameters.TARGET_VEL_MULTIPLICATOR);
+			_rigidbody2D.velocity = Vector3.SmoothDamp(_rigidbody2D.velocity, target_velocity, ref _velocity, _movement_smoothing);
 			if (move > 0 && !_facing_right)
 			{
 				Flip();
@@ -131,7 +131,7 @@ public class CharacterController2D : MonoBehaviour
 			if (rigid_body_velocity.y <= 0) {
 				rigid_body_velocity.y *= jump_multiplicator;
 			}
-			return new Vector2(-(move), rigid_body_velocity.y);
+			return new Vector2(-move, rigid_body_velocity.y);
 		}
 		else if (_gravity_switch.GetGravity() == _gravity_switch._left) {
 			if (rigid_body_velocity.x >= 0) {

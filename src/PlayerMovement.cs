@@ -142,7 +142,7 @@ public class PlayerMovement : MonoBehaviour
         // need to match closely.
         if (_gravity_switch.GetGravity() == direction)
         {
-            float _scale_down = 1;
+            float scale_down = 1;
             // Stored for OnLanding, which checks the jump input of the gravity that was active
             // last.
             _jump_joystick = jump_joystick_button;
@@ -162,7 +162,7 @@ public class PlayerMovement : MonoBehaviour
             {
                 // Holding the joystick jump button halves the multiplier, so its held jump rises
                 // less than the keyboard's.
-                _scale_down /= 2;
+                scale_down /= 2;
             }
 
             if (jump_axis == 1)
@@ -174,7 +174,7 @@ public class PlayerMovement : MonoBehaviour
                     _jump_time += Time.deltaTime;
                     // The multiplier falls linearly from 1 to 0 over the max jump time; with a 1 s
                     // max, 0.25 s held gives 0.75, and Max keeps it from going negative.
-                    _jump_multiplicator = (Mathf.Max(0f, _max_jump_time - _jump_time) / _max_jump_time) * _scale_down;
+                    _jump_multiplicator = (Mathf.Max(0f, _max_jump_time - _jump_time) / _max_jump_time) * scale_down;
                 }
             }
             else

@@ -24,7 +24,7 @@ public class SetVolume : MonoBehaviour
     {
         // Setting the value raises the slider's change event, which is how the saved volume
         // reaches the mixer at start.
-        _slider.value = PlayerPrefs.GetFloat(Parameters.MUSIC_VOLUME, Parameters.INIT_VOLUME);; //Sets data from function getter as slider value
+        _slider.value = PlayerPrefs.GetFloat(Parameters.MUSIC_VOLUME, Parameters.INIT_VOLUME); //Sets data from function getter as slider value
     }
 
     /// <summary>

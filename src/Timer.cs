@@ -97,6 +97,6 @@ public class Timer : MonoBehaviour
     public static float GetTimeSeconds()
     {
         // Highscores compare this total; 2 minutes and 3.5 s give 123.5.
-        return (_time + _minutes * Parameters.SECONDS_MINUTE);
+        return _time + _minutes * Parameters.SECONDS_MINUTE;
     }
 }

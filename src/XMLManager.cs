@@ -38,7 +38,7 @@ public class XMLManager
             // separators.
             if (!Directory.Exists(Directory.GetCurrentDirectory() + Parameters.PATH_HIGHSCORES))
             {
-                _ = Directory.CreateDirectory(Directory.GetCurrentDirectory() + Parameters.PATH_HIGHSCORES);
+                Directory.CreateDirectory(Directory.GetCurrentDirectory() + Parameters.PATH_HIGHSCORES);
             }
         }
         return _instance;
