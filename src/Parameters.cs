@@ -28,7 +28,7 @@ public static class Parameters
     /// <summary> Y velocity impulse of the player to get a Y velocity.</summary>
     public static float JUMP_FORCE = 500f;
     /// <summary> Gravitation of the game. </summary>
-    public static float GRAVITATION = 9.81f;
+    public static float GRAVITATION = NORMAL_GRAVITATION;
     /// <summary> Normal gravitation of the game. </summary>
     public const float NORMAL_GRAVITATION = 9.81f;
     /// <summary> Gravitation of the game while the fall speed is reduced. </summary>
